@@ -1,0 +1,6 @@
+public enum AdvertisementType
+{
+	iAd,
+	AdMobIOS,
+	AdMobAndroid
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+
+[AddComponentMenu("iGUI Helper/iGUISlidePanel/Size Adjuster")]
+public class iGUISlidePanelSizeAdjuster : iGUIStyleFinder
+{
+	public Vector2 DesignedForResolution = new Vector2(480f, 320f);
+	
+	private Vector2 _originalWidthAndHeightSelected;
+	private Vector2 _originalWidthAndHeightNonSelected;
+	
+	private float _originalControlPanelHeight;
+	
+	private iGUI.iGUISlidePanel _slidePanel;
+
+	private void Start()
+	{
+		Debug.LogError("Not working correctly atm. Don't use !");
+		_slidePanel = gameObject.GetComponent<iGUI.iGUISlidePanel>();
+		
+		_originalControlPanelHeight = _slidePanel.controlPanelHeight;
+		
+		// Original sizes must be captured before AdjustSize overwrites the fixed sizes on the
+		// shared skin styles.
+		FindOriginalWidthAndHeight();
+		AdjustSize();
+	}
+	
+	private void AdjustSize()
+	{
+		Vector2 scale = new Vector2((float)Screen.width / DesignedForResolution.x, (float)Screen.height / DesignedForResolution.y);
+		
+		// StyleName is overwritten here, so the inspector value is lost after Start.
+		StyleName = "SlidePanelSelected";
+		FindStyle();
+		
+		// Width and height scale independently, unlike the other adjusters, so the aspect can
+		// change.
+		Style.fixedWidth = _originalWidthAndHeightSelected.x * scale.x;
+		Style.fixedHeight = _originalWidthAndHeightSelected.y * scale.y;
+		
+		_slidePanel.selectedStyle = Style;
+		
+		
+		StyleName = "SlidePanelNonSelected";
+		FindStyle();
+		
+		Style.fixedWidth = _originalWidthAndHeightNonSelected.x * scale.x;
+		Style.fixedHeight = _originalWidthAndHeightNonSelected.y * scale.y;
+		
+		
+		_slidePanel.nonSelectedStyle = Style;
+		
+		// Panel height is scaled by the horizontal factor.
+		_slidePanel.controlPanelHeight = _originalControlPanelHeight * scale.x;
+	}
+	
+	private void FindOriginalWidthAndHeight()
+	{
+		StyleName = "SlidePanelSelected";
+		FindStyle();
+		_originalWidthAndHeightSelected = new Vector2(Style.fixedWidth, Style.fixedHeight);
+		
+		StyleName = "SlidePanelNonSelected";
+		FindStyle();
+		_originalWidthAndHeightNonSelected = new Vector2(Style.fixedWidth, Style.fixedHeight);
+	}
+}
