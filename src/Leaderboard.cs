@@ -1,0 +1,6 @@
+public enum Leaderboard
+{
+	Null,
+	Endless,
+	Sudden
+}

@@ -1,0 +1,31 @@
+using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Starts the player in a process of its own, types the commands into it and returns what it
+/// printed.
+/// </summary>
+public static class PlayerRun
+{
+	public static string Run(string commands, string arguments = "")
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(System.AppContext.BaseDirectory, "Player.dll") + "\" " + arguments);
+		start.RedirectStandardInput = true;
+		start.RedirectStandardOutput = true;
+		using (Process process = Process.Start(start))
+		{
+			System.Threading.Tasks.Task<string> output = process.StandardOutput.ReadToEndAsync();
+			process.StandardInput.Write(commands.Replace(";", "\n") + "\n");
+			process.StandardInput.Close();
+			Assert.True(process.WaitForExit(240000), "the player did not end");
+			return output.Result;
+		}
+	}
+
+	public static int Count(string output, string pattern)
+	{
+		return Regex.Matches(output, pattern).Count;
+	}
+}
