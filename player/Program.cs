@@ -36,7 +36,7 @@ public static class Program
 		}
 		Scenes.Register();
 		Engine.StartWith("Init");
-		Engine.Frame();
+		Frame();
 
 		string line;
 		while ((line = input.ReadLine()) != null)
@@ -45,6 +45,27 @@ public static class Program
 		}
 		output.Flush();
 		return 0;
+	}
+
+	/// <summary>
+	/// One frame, and one more when it loaded a scene, so that the new scene has started.
+	/// </summary>
+	private static void Frame()
+	{
+		int loads = Engine.SceneLoads;
+		Engine.Frame();
+		if (Engine.SceneLoads != loads)
+		{
+			Engine.Frame();
+		}
+	}
+
+	private static void Run(float seconds)
+	{
+		for (int frames = (int)Math.Round(seconds / Engine.FrameTime); frames > 0; frames--)
+		{
+			Frame();
+		}
 	}
 
 	private static float Number(string text)
@@ -64,11 +85,11 @@ public static class Program
 			switch (words[0])
 			{
 				case "wait":
-					Engine.Run(Number(words[1]));
+					Run(Number(words[1]));
 					break;
 				case "key":
 					Input.PressKey();
-					Engine.Frame();
+					Frame();
 					break;
 				case "click":
 					Click(words[1]);
@@ -78,8 +99,9 @@ public static class Program
 					break;
 				case "touch":
 					Input.SetTouch(Number(words[1]), Number(words[2]));
-					Engine.Run(Number(words[3]));
+					Run(Number(words[3]));
 					Input.ReleaseTouch();
+					Frame();
 					break;
 				case "resolution":
 					Screen.width = (int)Number(words[1]);
@@ -92,7 +114,7 @@ public static class Program
 					break;
 				case "load":
 					Application.LoadLevel(words[1]);
-					Engine.Frame();
+					Frame();
 					break;
 				case "show":
 					Show();
@@ -133,7 +155,7 @@ public static class Program
 		{
 			_out.WriteLine("Click refused: " + name);
 		}
-		Engine.Frame();
+		Frame();
 	}
 
 	private static void Type(string name, string text)
@@ -147,7 +169,14 @@ public static class Program
 		{
 			_out.WriteLine("Typing refused: " + name);
 		}
-		Engine.Frame();
+		Frame();
+	}
+
+	private static string SlidePanel(iGUISlidePanel panel)
+	{
+		return panel == null ? string.Empty : " controlPanelHeight=" + panel.controlPanelHeight
+			+ " selected=" + panel.selectedStyle.fixedWidth + "x" + panel.selectedStyle.fixedHeight
+			+ " nonSelected=" + panel.nonSelectedStyle.fixedWidth + "x" + panel.nonSelectedStyle.fixedHeight;
 	}
 
 	/// <summary>
@@ -180,11 +209,12 @@ public static class Program
 				{
 					text = ((iGUIProgressBar)element).value.ToString("0.00", CultureInfo.InvariantCulture);
 				}
-				Font font = element.style != null && element.style.font != null ? element.style.font : skinFont;
+				Font font = element.style.font != null ? element.style.font : skinFont;
 				_out.WriteLine("  " + element.GetType().Name.Substring(4) + " " + element.variableName + " \"" + text + "\""
 					+ " font=" + (font == null ? "none" : font.name)
+					+ (string.IsNullOrEmpty(element.style.name) ? string.Empty : " style=" + element.style.name)
 					+ (element.positionAndSize.width != 0f ? " rect=" + element.positionAndSize : string.Empty)
-					+ (element.IsClickable ? string.Empty : " passive"));
+					+ (element.IsClickable ? string.Empty : " passive") + SlidePanel(element as iGUISlidePanel));
 			}
 			if (iGUILoadingHelper.indicator != null && iGUILoadingHelper.indicator.IsShown)
 			{

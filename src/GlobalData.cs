@@ -114,10 +114,12 @@ public class GlobalData : MonoBehaviour
 
     public static void AppWasRated()
     {
-        // set the version numbers for the last version, the user rated:
+        // set the version numbers for the last version, the user rated, and stop asking until a
+        // newer version turns the flag back off:
         PlayerPrefs.SetInt("RatedVersionMain", _versionMain);
         PlayerPrefs.SetInt("RatedVersionMajor", _versionMajor);
         PlayerPrefs.SetInt("RatedVersionMinor", _versionMinor);
+        SetNeverAskAgainForRateIt(true);
     }
 
     public static void SetNeverAskAgainForRateIt(bool neverAskAgain)

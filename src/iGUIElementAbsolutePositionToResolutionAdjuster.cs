@@ -49,8 +49,11 @@ public class iGUIElementAbsolutePositionToResolutionAdjuster : MonoBehaviour
 		Vector2 scale = new Vector2((float)Screen.width / DesignedForResolution.x, (float)Screen.height / DesignedForResolution.y);
 
 		// to handle small and tall screens, use the smaller scale, *and* 
-		// we don't want to change some things (e.g. width it size), so handle that too
+		// we don't want to change some things (e.g. width it size), so handle that too: the size
+		// stays as it is now, which a size adjuster on the same element may have set
 		Rect positionAndSize = _originalPositionAndSize;
+		positionAndSize.width = _element.positionAndSize.width;
+		positionAndSize.height = _element.positionAndSize.height;
 		// The comments say smaller scale, but the branch keeps the larger one.
 		if (scale.x >= scale.y)
 		{

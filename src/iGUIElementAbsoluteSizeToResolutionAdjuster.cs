@@ -43,8 +43,11 @@ public class iGUIElementAbsoluteSizeToResolutionAdjuster : MonoBehaviour
 		Vector2 scale = new Vector2((float)Screen.width / DesignedForResolution.x, (float)Screen.height / DesignedForResolution.y);
 
 		// to handle small and tall screens, use the smaller scale, *and* we don't want
-		// to change some things (e.g. width it size), so handle that too
+		// to change some things (e.g. width it size), so handle that too: the position stays as it
+		// is now, which a position adjuster on the same element may have set
 		Rect positionAndSize = _originalPositionAndSize;
+		positionAndSize.x = _element.positionAndSize.x;
+		positionAndSize.y = _element.positionAndSize.y;
 		
 		// The larger axis scale is used for both dimensions, keeping the aspect; e.g. 480x640
 		// gives (1, 2), so a 100x50 rect becomes 200x100.

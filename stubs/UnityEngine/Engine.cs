@@ -25,6 +25,11 @@ namespace UnityEngine
 
 		public static System.IO.TextWriter Out = Console.Out;
 
+		/// <summary>
+		/// How many scenes were loaded since the start.
+		/// </summary>
+		public static int SceneLoads { get; private set; }
+
 		public static void Print(string line)
 		{
 			Out.WriteLine(line);
@@ -294,6 +299,7 @@ namespace UnityEngine
 				}
 			}
 			Print("Scene loaded: " + name);
+			SceneLoads++;
 			Application.loadedLevelName = name;
 			Application.loadedLevel = _sceneNames.IndexOf(name);
 			_deferredAwakes = new List<Component>();
@@ -342,15 +348,6 @@ namespace UnityEngine
 				string name = _pendingLoad;
 				_pendingLoad = null;
 				BuildScene(name, true);
-			}
-		}
-
-		public static void Run(float seconds)
-		{
-			int frames = (int)Math.Round(seconds / FrameTime);
-			for (int i = 0; i < frames; i++)
-			{
-				Frame();
 			}
 		}
 
