@@ -1,0 +1,94 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class RoundTests
+{
+	private static string Show(string output, int n)
+	{
+		return output.Split("Scene: ")[n];
+	}
+
+	private static string Sprites(string output, int n)
+	{
+		return string.Join("\n", Regex.Matches(Show(output, n), "  Sprite .*"));
+	}
+
+	[Fact]
+	public void JumpersComeFromTheSidesClimbAndJumpToTheStreet()
+	{
+		string output = PlayerRun.Run("wait 6;click EndlessSuicideButton;wait 1;show;wait 3;show");
+		Assert.Matches(@"Sprite Jumper\(Clone\) at \((-?[12]?\d|4[5-9]\d), 44\) Walk", Show(output, 1));
+		Assert.Matches(@"Sprite Jumper\(Clone\) at \(\d+, ([5-9]\d|1\d\d|2[0-4]\d)\) Walk", Show(output, 1));
+		Assert.Matches(@"Sprite Jumper\(Clone\) at \(\d+, 25\d\) (Idle|Jump|Fall)", Show(output, 1));
+		Assert.Matches(@"Sprite Jumper\(Clone\) at \(\d+, [23]\d\) Death", Show(output, 2));
+		Assert.Contains("Audio: play JumperHitsFloor", output);
+	}
+
+	[Fact]
+	public void SuddenEndsWhenNoneIsLeftAndKeepsTheBestScore()
+	{
+		string output = PlayerRun.Run("wait 6;click SuddenSuicideButton;wait 3;show;wait 80;show;click ResultRestartButton;show");
+		Assert.Matches(@"SavedOfTotalLabel ""\d+ / 100""", Show(output, 1));
+		string score = Regex.Match(Show(output, 2), @"ScoreLabel ""(\d+) of 100""").Groups[1].Value;
+		Assert.NotEqual(string.Empty, score);
+		Assert.Contains("BestSavedLabel \"Best: " + score + "\"", Show(output, 3));
+	}
+
+	[Fact]
+	public void PauseStopsTheRoundAndTheResultOffersItsButtons()
+	{
+		string output = PlayerRun.Run("wait 6;click EndlessSuicideButton;wait 8;click PauseButton;show;wait 5;show;click ContinueButton;wait 1;show;"
+			+ "click PauseButton;click PauseMainMenuButton;click EndlessSuicideButton;click PauseButton;click PauseRestartButton;wait 100;show;"
+			+ "click ScreensaverButton;show;touch 240 200 0.2;show;touch 240 200 0.5;show;click ResultMainMenuButton;show");
+		Assert.Contains("Button ContinueButton", Show(output, 1));
+		Assert.DoesNotContain("PauseButton \"\"", Show(output, 1));
+		Assert.Equal(Sprites(output, 1), Sprites(output, 2));
+		Assert.Contains("Button PauseButton", Show(output, 3));
+		Assert.NotEqual(Sprites(output, 2), Sprites(output, 3));
+		Assert.Equal(2, Regex.Matches(output, "Scene loaded: Ingame").Count - 1);
+		Assert.Contains("Button ResultRestartButton", Show(output, 4));
+		Assert.DoesNotContain("ScoreLabel", Show(output, 5));
+		Assert.DoesNotContain("ScoreLabel", Show(output, 6));
+		Assert.Contains("ScoreLabel", Show(output, 7));
+		Assert.StartsWith("MainMenu", Show(output, 8));
+	}
+}
+
+[Collection("InProcess")]
+public class CatchTests
+{
+	[Fact]
+	public void ANetUnderAFallingJumperSavesItAndTheScoreIsKept()
+	{
+		string output = Driver.Run("wait 6;type PlayerNameTextField Alice;click EndlessSuicideButton",
+			Driver.Until(show => Regex.IsMatch(show, @"SavedOfTotalLabel ""[1-9]"), Driver.Catch),
+			Driver.Until(show => show.Contains("ScoreLabel"), show => "wait 1"),
+			"click LocalHighscoreButton;show;click MainMenuButton;click EndlessSuicideButton;show");
+		Assert.Contains("Audio: play Trampoline", output);
+		string score = Regex.Match(output, @"ScoreLabel ""([1-9]\d*)""").Groups[1].Value;
+		Assert.Contains("FirstPlaceLabel \"" + score + " - Alice\"", output);
+		Assert.Contains("Best: " + score, output);
+	}
+
+	[Fact]
+	public void AJumperThatHitsTheStreetDiesLowersMotivationAndIsClearedAfterTwentySeconds()
+	{
+		string corpse = null;
+		string output = Driver.Run("wait 6;click EndlessSuicideButton",
+			Driver.Until(show => show.Contains("JumperHitsFloor"), show => "wait 0.1"),
+			(System.Func<string, string>)(show =>
+			{
+				if (corpse != null)
+				{
+					return null;
+				}
+				corpse = Regex.Match(show, @"Sprite Jumper\(Clone\) at \(\d+, \d+\) Death").Value;
+				return corpse == string.Empty ? "show" : "wait 19";
+			}),
+			"show;wait 1.5;show");
+		string[] shows = output.Split("Scene: ");
+		Assert.Matches(@"MotivationBar ""0\.\d\d""", shows[shows.Length - 2]);
+		Assert.Contains(corpse + " alpha=", shows[shows.Length - 2]);
+		Assert.DoesNotContain(corpse, shows[shows.Length - 1]);
+	}
+}
