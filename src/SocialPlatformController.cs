@@ -215,6 +215,12 @@ public class SocialPlatformController : MonoBehaviour
 		{
 			return;
 		}
+		
+		Social.LoadAchievements(LoadAchievementsCallback);
+		foreach (string leaderboardID in _leaderBoardIDsList.Values)
+		{
+			Social.LoadScores(leaderboardID, LoadScoresCallback);
+		}
 	}
 	
 	/// <summary>

@@ -116,11 +116,14 @@ namespace UnityEngine
 
 		public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
 		{
-			callback(_scores.FindAll(s => s.leaderboardID == leaderboardID).ToArray());
+			IScore[] scores = _scores.FindAll(s => s.leaderboardID == leaderboardID).ToArray();
+			Engine.Print("Social: " + scores.Length + " scores of " + leaderboardID + " loaded");
+			callback(scores);
 		}
 
 		public static void LoadAchievements(Action<IAchievement[]> callback)
 		{
+			Engine.Print("Social: " + _achievements.Count + " achievements loaded");
 			callback(_achievements.ToArray());
 		}
 
