@@ -94,16 +94,17 @@ public class SceneryRuleTests
 		Engine.Reset();
 		GameObject body = new GameObject("Body");
 		Rigidbody rigidbody = body.AddComponent<Rigidbody>();
-		rigidbody.useGravity = false;
 		body.AddComponent<VelocityLimiter>().MaxVelocity = new Vector3(10f, 10f, 10f);
 
+		// FixedUpdate comes before the physics step, whose gravity then adds its part.
+		Vector3 gravity = Physics.gravity * Engine.FrameTime;
 		rigidbody.velocity = new Vector3(5f, -3f, 0f);
 		Engine.Frame();
-		Assert.Equal(new Vector3(5f, -3f, 0f), rigidbody.velocity);
+		Assert.Equal(new Vector3(5f, -3f, 0f) + gravity, rigidbody.velocity);
 
 		rigidbody.velocity = new Vector3(12f, -3f, 0f);
 		Engine.Frame();
-		Assert.Equal(new Vector3(10f, 0f, 0f), rigidbody.velocity);
+		Assert.Equal(new Vector3(10f, 0f, 0f) + gravity, rigidbody.velocity);
 
 		rigidbody.isKinematic = true;
 		rigidbody.velocity = new Vector3(0f, 30f, 0f);

@@ -48,7 +48,7 @@ public class SocialTests
 			"click ResultMainMenuButton;click LocalHighscoreButton;click ResetScoresButton;click ResetConfirmButton;click MainMenuButton;click SuddenSuicideButton;show",
 			Call(() => SocialPlatformController.Instance.ShowLeaderboardUI()));
 		string score = Regex.Match(output, @"ScoreLabel ""(\d+) of 100""").Groups[1].Value;
-		Assert.Equal(1, Regex.Matches(output, "Log: Reported score successfully").Count);
+		Assert.Single(Regex.Matches(output, "Log: Reported score successfully"));
 		Assert.Equal(2, Regex.Matches(output, "  " + Sudden + ": " + score + " \\(local-player\\)").Count);
 		Assert.Contains("BestSavedLabel \"Best: 0\"", output);
 	}

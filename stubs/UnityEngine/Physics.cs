@@ -50,7 +50,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 
@@ -70,18 +69,11 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Collider collider;
 		public Vector3 impactForceSum;
-		public Vector3 relativeVelocity;
-
-		public Transform transform
-		{
-			get { return gameObject.transform; }
-		}
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 
 		public Transform transform
@@ -148,17 +140,11 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Step(float deltaTime)
 		{
-			List<Collider> colliders = ActiveColliders();
 			List<Collider> obstacles = new List<Collider>();
-			List<Collider> bodies = new List<Collider>();
-			foreach (Collider collider in colliders)
+			foreach (Collider collider in ActiveColliders())
 			{
 				Rigidbody body = collider.rigidbody;
-				if (body != null && !body.isKinematic)
-				{
-					bodies.Add(collider);
-				}
-				else if (!collider.isTrigger)
+				if ((body == null || body.isKinematic) && !collider.isTrigger)
 				{
 					obstacles.Add(collider);
 				}
@@ -166,16 +152,18 @@ namespace UnityEngine
 
 			HashSet<KeyValuePair<Collider, Collider>> contacts = new HashSet<KeyValuePair<Collider, Collider>>();
 			List<KeyValuePair<Collision, Collision>> entered = new List<KeyValuePair<Collision, Collision>>();
-			foreach (Collider bodyCollider in bodies)
+			foreach (GameObject go in Engine.SceneObjects())
 			{
-				Rigidbody body = bodyCollider.rigidbody;
-				if (body.useGravity)
+				Rigidbody body = go.rigidbody;
+				if (!go.activeSelf || body == null || body.isKinematic)
 				{
-					body.velocity += gravity * deltaTime;
+					continue;
 				}
-				bodyCollider.transform.position += body.velocity * deltaTime;
+				body.velocity += gravity * deltaTime;
+				go.transform.position += body.velocity * deltaTime;
 
-				if (bodyCollider.isTrigger)
+				Collider bodyCollider = go.collider;
+				if (bodyCollider == null || bodyCollider.isTrigger)
 				{
 					continue;
 				}
@@ -198,7 +186,6 @@ namespace UnityEngine
 						other.gameObject = bodyCollider.gameObject;
 						other.collider = bodyCollider;
 						other.impactForceSum = collision.impactForceSum;
-						other.relativeVelocity = collision.relativeVelocity;
 						entered.Add(new KeyValuePair<Collision, Collision>(collision, other));
 					}
 				}
@@ -253,7 +240,6 @@ namespace UnityEngine
 			collision.gameObject = obstacle.gameObject;
 			collision.collider = obstacle;
 			collision.impactForceSum = normal * impact;
-			collision.relativeVelocity = velocity;
 			return collision;
 		}
 
@@ -277,7 +263,6 @@ namespace UnityEngine
 					found = true;
 					hitInfo.collider = collider;
 					hitInfo.distance = distance;
-					hitInfo.point = new Vector3(ray.origin.x, ray.origin.y, bounds.center.z);
 				}
 			}
 			return found;
@@ -286,7 +271,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 
 		public float aspect

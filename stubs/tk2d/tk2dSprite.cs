@@ -61,11 +61,6 @@ public class tk2dAnimatedSprite : tk2dSprite
 	private bool _playing;
 	private float _clipTime;
 
-	public bool Playing
-	{
-		get { return _playing; }
-	}
-
 	public string CurrentClipName
 	{
 		get { return clipId >= 0 && clipId < clips.Length ? clips[clipId].name : string.Empty; }
