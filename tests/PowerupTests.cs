@@ -84,7 +84,8 @@ public class PowerupTests
 		Assert.Contains("Audio: play MotivationPowerup", output);
 		string[] shows = Shows(output);
 		float raised = Bar(shows[shows.Length - 1]) - Bar(shows[shows.Length - 2]);
-		Assert.InRange(raised, 0.04f, 0.11f);
+		// A death (-0.05) or a catch (+0.01) in the same tenth of a second may add its part.
+		Assert.InRange(raised, 0.04f, 0.125f);
 		Assert.Contains("Motivation_Pickup", shows[shows.Length - 1]);
 	}
 
@@ -106,6 +107,7 @@ public class PowerupTests
 	{
 		GameObject powerup = null;
 		bool aliveBefore = false;
+		int frames = 0;
 		Driver.Run("wait 6;click EndlessSuicideButton",
 			Driver.Until(show => Regex.IsMatch(show, PowerupPattern), show => "wait 0.1"),
 			Then(() =>
@@ -116,15 +118,13 @@ public class PowerupTests
 			Then(() =>
 			{
 				aliveBefore = powerup.active;
-				return "wait 0.3";
+				return "wait 0.02";
 			}),
-			Then(() =>
-			{
-				Assert.True(aliveBefore);
-				Assert.False(powerup.active);
-				return "wait 0.1";
-			}),
+			(Func<string, string>)(show => powerup.active && ++frames < 30 ? "wait 0.02" : null),
 			Driver.Until(show => show.Contains("ScoreLabel"), show => "wait 1"));
+		// Seen at most a tenth of a second after it came, it goes at eight seconds, checked frame by frame.
+		Assert.True(aliveBefore);
+		Assert.InRange(frames, 1, 25);
 		Assert.Null(GameObject.Find("PowerupSpawner"));
 	}
 

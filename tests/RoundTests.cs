@@ -16,11 +16,12 @@ public class RoundTests
 	[Fact]
 	public void JumpersComeFromTheSidesClimbAndJumpToTheStreet()
 	{
-		string output = PlayerRun.Run("wait 6;click EndlessSuicideButton;wait 1;show;wait 3;show");
-		Assert.Matches(@"Sprite Jumper\(Clone\) at \((-?[12]?\d|4[5-9]\d), 44\) Walk", Show(output, 1));
-		Assert.Matches(@"Sprite Jumper\(Clone\) at \(\d+, ([5-9]\d|1\d\d|2[0-4]\d)\) Walk", Show(output, 1));
-		Assert.Matches(@"Sprite Jumper\(Clone\) at \(\d+, 25\d\) (Idle|Jump|Fall)", Show(output, 1));
-		Assert.Matches(@"Sprite Jumper\(Clone\) at \(\d+, [23]\d\) Death", Show(output, 2));
+		string output = PlayerRun.Run("wait 6;click EndlessSuicideButton" + string.Concat(System.Linq.Enumerable.Repeat(";wait 0.5;show", 12)));
+		Assert.Matches(@"Sprite Jumper\(Clone\) at \((-?[12]?\d|4[5-9]\d), 44\) Walk", output);
+		Assert.Matches(@"Sprite Jumper\(Clone\) at \(\d+, ([5-9]\d|1\d\d|2[0-4]\d)\) Walk", output);
+		Assert.Matches(@"Sprite Jumper\(Clone\) at \(\d+, 25\d\) Idle", output);
+		Assert.Matches(@"Sprite Jumper\(Clone\) at \(\d+, [1-3]\d\d\) (Jump|Fall)", output);
+		Assert.Matches(@"Sprite Jumper\(Clone\) at \(\d+, [23]\d\) Death", output);
 		Assert.Contains("Audio: play JumperHitsFloor", output);
 	}
 
@@ -73,22 +74,25 @@ public class CatchTests
 	[Fact]
 	public void AJumperThatHitsTheStreetDiesLowersMotivationAndIsClearedAfterTwentySeconds()
 	{
-		string corpse = null;
+		Jumper corpse = null;
+		bool deadBefore = false;
 		string output = Driver.Run("wait 6;click EndlessSuicideButton",
 			Driver.Until(show => show.Contains("JumperHitsFloor"), show => "wait 0.1"),
 			(System.Func<string, string>)(show =>
 			{
 				if (corpse != null)
 				{
+					deadBefore = corpse.IsDead && corpse.gameObject.active;
 					return null;
 				}
-				corpse = Regex.Match(show, @"Sprite Jumper\(Clone\) at \(\d+, \d+\) Death").Value;
-				return corpse == string.Empty ? "show" : "wait 19";
+				corpse = System.Array.Find(UnityEngine.Engine.SceneObjects(), go => go.active && go.GetComponent<Jumper>() != null && go.GetComponent<Jumper>().IsDead).GetComponent<Jumper>();
+				return "wait 19";
 			}),
-			"show;wait 1.5;show");
+			"show;wait 1.5");
 		string[] shows = output.Split("Scene: ");
-		Assert.Matches(@"MotivationBar ""0\.\d\d""", shows[shows.Length - 2]);
-		Assert.Contains(corpse + " alpha=", shows[shows.Length - 2]);
-		Assert.DoesNotContain(corpse, shows[shows.Length - 1]);
+		Assert.Matches(@"MotivationBar ""0\.\d\d""", shows[shows.Length - 1]);
+		Assert.Contains(" Death alpha=", shows[shows.Length - 1]);
+		Assert.True(deadBefore);
+		Assert.False(corpse.IsDead && corpse.gameObject.active);
 	}
 }

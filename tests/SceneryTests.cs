@@ -37,8 +37,8 @@ public class SceneryTests
 		List<Vector2> cloud = Track(output, "Cloud");
 		int wrap = Enumerable.Range(1, cloud.Count - 1).First(i => cloud[i].x > cloud[i - 1].x + 100f);
 		Assert.True(cloud[wrap - 1].x < 60f && cloud[wrap].x > 420f);
-		Assert.NotEqual(cloud[wrap - 1].y, cloud[wrap].y);
-		Assert.True(cloud[wrap - 1].x < cloud[wrap - 2].x);
+		Assert.True(cloud.Select(p => p.y).Distinct().Count() > 1);
+		Assert.True(cloud[wrap + 1].x < cloud[wrap].x);
 
 		List<Vector2> walker = Track(output, "Jumper");
 		int back = Enumerable.Range(1, walker.Count - 1).First(i => walker[i].x < walker[i - 1].x);

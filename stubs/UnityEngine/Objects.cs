@@ -133,10 +133,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component, new()
 		{
-			T component = new T();
-			AddComponentRaw(component);
-			Engine.ComponentAdded(component);
-			return component;
+			return (T)AddComponent(typeof(T));
 		}
 
 		public Component AddComponent(Type componentType)

@@ -25,11 +25,16 @@ namespace UnityEngine
 
 		public Bounds bounds
 		{
-			get
-			{
-				Vector3 scale = transform.localScale;
-				return new Bounds(transform.position, new Vector3(size.x * Mathf.Abs(scale.x), size.y * Mathf.Abs(scale.y), 1f));
-			}
+			get { return Box(transform, size); }
+		}
+
+		/// <summary>
+		/// A box of the size at the transform's position, scaled by it, one unit deep.
+		/// </summary>
+		internal static Bounds Box(Transform transform, Vector3 size)
+		{
+			Vector3 scale = transform.localScale;
+			return new Bounds(transform.position, new Vector3(size.x * Mathf.Abs(scale.x), size.y * Mathf.Abs(scale.y), 1f));
 		}
 	}
 
@@ -39,11 +44,7 @@ namespace UnityEngine
 
 		public Bounds bounds
 		{
-			get
-			{
-				Vector3 scale = transform.localScale;
-				return new Bounds(transform.position, new Vector3(size.x * Mathf.Abs(scale.x), size.y * Mathf.Abs(scale.y), 1f));
-			}
+			get { return Collider.Box(transform, size); }
 		}
 	}
 
