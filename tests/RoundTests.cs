@@ -59,16 +59,21 @@ public class RoundTests
 public class CatchTests
 {
 	[Fact]
-	public void ANetUnderAFallingJumperSavesItAndTheScoreIsKept()
+	public void ANetUnderAFallingJumperSavesItAndTheScoreIsKeptUntilReset()
 	{
 		string output = Driver.Run("wait 6;type PlayerNameTextField Alice;click EndlessSuicideButton",
 			Driver.Until(show => Regex.IsMatch(show, @"SavedOfTotalLabel ""[1-9]"), Driver.Catch),
 			Driver.Until(show => show.Contains("ScoreLabel"), show => "wait 1"),
-			"click LocalHighscoreButton;show;click MainMenuButton;click EndlessSuicideButton;show");
+			"click LocalHighscoreButton;show;click MainMenuButton;click EndlessSuicideButton;show;click PauseButton;click PauseMainMenuButton;click RateItRateLaterButton;"
+			+ "click LocalHighscoreButton;click ResetScoresButton;click ResetCancelButton;show;click ResetScoresButton;click ResetConfirmButton;show");
 		Assert.Contains("Audio: play Trampoline", output);
 		string score = Regex.Match(output, @"ScoreLabel ""([1-9]\d*)""").Groups[1].Value;
-		Assert.Contains("FirstPlaceLabel \"" + score + " - Alice\"", output);
-		Assert.Contains("Best: " + score, output);
+		string[] shows = output.Split("Scene: ");
+		int n = shows.Length;
+		Assert.Contains("FirstPlaceLabel \"" + score + " - Alice\"", shows[n - 4]);
+		Assert.Contains("Best: " + score, shows[n - 3]);
+		Assert.Contains("FirstPlaceLabel \"" + score + " - Alice\"", shows[n - 2]);
+		Assert.Equal(10, Regex.Matches(shows[n - 1], "PlaceLabel \"0 - Empty\"").Count);
 	}
 
 	[Fact]
