@@ -18,7 +18,7 @@ public class BootTests
 		string output = PlayerRun.Run("wait 4.5;show;wait 1;show");
 		Assert.Contains("Audio: music MainMenu", output);
 		Assert.Contains("Audio: play Rain", output);
-		string[] shows = output.Split("Scene: ");
+		string[] shows = PlayerRun.Shows(output);
 		Assert.StartsWith("SkunkLogo", shows[1]);
 		Assert.StartsWith("MainMenu", shows[2]);
 	}

@@ -5,22 +5,14 @@ public class MenuTests
 {
 	private const string ToMenu = "wait 6;";
 
-	/// <summary>
-	/// The part of the output from the n-th "show" on.
-	/// </summary>
-	private static string Show(string output, int n)
-	{
-		return output.Split("Scene: ")[n];
-	}
-
 	[Fact]
 	public void MainMenuPlaysMusicWithATopBannerAndKeepsTheTypedName()
 	{
 		string output = PlayerRun.Run(ToMenu + "show;type PlayerNameTextField Alice;click HowToPlayButton;click BackToMainMenuButton;show;click MoreGamesButton");
 		Assert.Contains("Audio: music MainMenu", output);
-		Assert.Contains("Banner: top", Show(output, 1));
-		Assert.Contains("Textfield PlayerNameTextField \"John Doe\"", Show(output, 1));
-		Assert.Contains("Textfield PlayerNameTextField \"Alice\"", Show(output, 2));
+		Assert.Contains("Banner: top", PlayerRun.Show(output, 1));
+		Assert.Contains("Textfield PlayerNameTextField \"John Doe\"", PlayerRun.Show(output, 1));
+		Assert.Contains("Textfield PlayerNameTextField \"Alice\"", PlayerRun.Show(output, 2));
 		Assert.Contains("OpenURL: market://search?q=Example-Studio", output);
 	}
 
@@ -32,7 +24,7 @@ public class MenuTests
 		string output = PlayerRun.Run(ToMenu + "click " + button + ";show");
 		Assert.Contains("Scene loaded: Ingame", output);
 		Assert.Contains("Audio: music " + music, output);
-		Assert.Contains(" " + modeElement + " ", Show(output, 1));
+		Assert.Contains(" " + modeElement + " ", PlayerRun.Show(output, 1));
 	}
 
 	[Theory]
@@ -42,9 +34,9 @@ public class MenuTests
 	public void ScreenButtonsLoadTheirScreenWithMusicAndABottomBanner(string button, string scene, string music)
 	{
 		string output = PlayerRun.Run(ToMenu + "click " + button + ";show");
-		Assert.StartsWith(scene, Show(output, 1));
+		Assert.StartsWith(scene, PlayerRun.Show(output, 1));
 		Assert.Contains(music, output);
-		Assert.Contains("Banner: bottom", Show(output, 1));
+		Assert.Contains("Banner: bottom", PlayerRun.Show(output, 1));
 		int removed = output.LastIndexOf("AdMob: banner at top removed");
 		Assert.True(removed >= 0 && removed < output.LastIndexOf("AdMob: banner smartBanner at bottom"));
 	}
@@ -53,9 +45,9 @@ public class MenuTests
 	public void RateItShowsOnTheThirdMenuLoadAndMakesTheMenuPassive()
 	{
 		string output = PlayerRun.Run(ToMenu + "show;click CreditsButton;click MainMenuButton;click CreditsButton;click MainMenuButton;show;click EndlessSuicideButton");
-		Assert.DoesNotContain("RateItRateButton", Show(output, 1));
-		Assert.Contains("Button RateItRateButton", Show(output, 2));
-		Assert.Contains("Button EndlessSuicideButton \"\" font=Font18 style=MainMenu_EndlessSuicideButton passive", Show(output, 2));
+		Assert.DoesNotContain("RateItRateButton", PlayerRun.Show(output, 1));
+		Assert.Contains("Button RateItRateButton", PlayerRun.Show(output, 2));
+		Assert.Contains("Button EndlessSuicideButton \"\" font=Font18 style=MainMenu_EndlessSuicideButton passive", PlayerRun.Show(output, 2));
 		Assert.Contains("Click refused: EndlessSuicideButton", output);
 	}
 
@@ -67,9 +59,9 @@ public class MenuTests
 	{
 		string threeLoads = "click CreditsButton;click MainMenuButton;click CreditsButton;click MainMenuButton;click CreditsButton;click MainMenuButton;";
 		string output = PlayerRun.Run(ToMenu + threeLoads + "click " + button + ";show;" + threeLoads + "show");
-		Assert.DoesNotContain("RateItRateButton", Show(output, 1));
-		Assert.DoesNotContain("passive", Show(output, 1));
-		Assert.Equal(asksAgain, Show(output, 2).Contains("RateItRateButton"));
+		Assert.DoesNotContain("RateItRateButton", PlayerRun.Show(output, 1));
+		Assert.DoesNotContain("passive", PlayerRun.Show(output, 1));
+		Assert.Equal(asksAgain, PlayerRun.Show(output, 2).Contains("RateItRateButton"));
 		Assert.Equal(button == "RateItRateButton", output.Contains("OpenURL: market://details?id="));
 	}
 
@@ -77,11 +69,11 @@ public class MenuTests
 	public void LocalHighscoresShowTenPlacesAndResetAsksFirst()
 	{
 		string output = PlayerRun.Run(ToMenu + "click LocalHighscoreButton;show;click ResetScoresButton;show;click ResetCancelButton;show;click ResetScoresButton;click ResetConfirmButton;show");
-		Assert.Equal(10, Regex.Matches(Show(output, 1), "PlaceLabel \"0 - Empty\"").Count);
+		Assert.Equal(10, Regex.Matches(PlayerRun.Show(output, 1), "PlaceLabel \"0 - Empty\"").Count);
 		Assert.Contains("Audio: stop Rain (fade 2 s)", output);
-		Assert.Contains("ResetConfirmButton", Show(output, 2));
-		Assert.DoesNotContain("ResetConfirmButton", Show(output, 3));
-		Assert.DoesNotContain("ResetConfirmButton", Show(output, 4));
+		Assert.Contains("ResetConfirmButton", PlayerRun.Show(output, 2));
+		Assert.DoesNotContain("ResetConfirmButton", PlayerRun.Show(output, 3));
+		Assert.DoesNotContain("ResetConfirmButton", PlayerRun.Show(output, 4));
 	}
 
 	[Fact]
@@ -89,19 +81,19 @@ public class MenuTests
 	{
 		string output = PlayerRun.Run(ToMenu + "click CreditsButton;click JohnHarrisonButton;click KevinMacLeodButton;click AlastairCameronButton;click MainMenuButton;click HowToPlayButton;click BackToMainMenuButton;show");
 		Assert.Equal(3, Regex.Matches(output, "OpenURL: http://freemusicarchive.org/music/").Count);
-		Assert.StartsWith("MainMenu", Show(output, 1));
+		Assert.StartsWith("MainMenu", PlayerRun.Show(output, 1));
 	}
 
 	[Fact]
 	public void FontsAndAdjustersFollowTheScreen()
 	{
 		string output = PlayerRun.Run(ToMenu + "show;resolution 1440 960;show;load test;show", "--screen 960x640");
-		Assert.Contains("Skin font: Font30", Show(output, 1));
-		Assert.Contains("EndlessSuicideButton \"\" font=Font36 style=MainMenu_EndlessSuicideButton", Show(output, 1));
-		Assert.Contains("Label label1 \"\" font=Font24 style=MainMenu_label1", Show(output, 1));
-		Assert.Contains("LogoImage \"\" font=Font30 rect=(80, 40, 800, 200)", Show(output, 1));
-		Assert.Contains("LogoImage \"\" font=Font30 rect=(120, 60, 1200, 300)", Show(output, 2));
-		Assert.Contains("Skin font: Font45", Show(output, 3));
-		Assert.Contains("controlPanelHeight=120 selected=360x120 nonSelected=300x90", Show(output, 3));
+		Assert.Contains("Skin font: Font30", PlayerRun.Show(output, 1));
+		Assert.Contains("EndlessSuicideButton \"\" font=Font36 style=MainMenu_EndlessSuicideButton", PlayerRun.Show(output, 1));
+		Assert.Contains("Label label1 \"\" font=Font24 style=MainMenu_label1", PlayerRun.Show(output, 1));
+		Assert.Contains("LogoImage \"\" font=Font30 rect=(80, 40, 800, 200)", PlayerRun.Show(output, 1));
+		Assert.Contains("LogoImage \"\" font=Font30 rect=(120, 60, 1200, 300)", PlayerRun.Show(output, 2));
+		Assert.Contains("Skin font: Font45", PlayerRun.Show(output, 3));
+		Assert.Contains("controlPanelHeight=120 selected=360x120 nonSelected=300x90", PlayerRun.Show(output, 3));
 	}
 }

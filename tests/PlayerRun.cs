@@ -24,6 +24,19 @@ public static class PlayerRun
 		}
 	}
 
+	/// <summary>
+	/// What each "show" printed, from index 1 on; index 0 is what came before the first.
+	/// </summary>
+	public static string[] Shows(string output)
+	{
+		return output.Split("Scene: ");
+	}
+
+	public static string Show(string output, int n)
+	{
+		return Shows(output)[n];
+	}
+
 	public static int Count(string output, string pattern)
 	{
 		return Regex.Matches(output, pattern).Count;

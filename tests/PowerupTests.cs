@@ -44,12 +44,6 @@ public class PowerupTests
 		};
 	}
 
-	private static string[] Shows(string output)
-	{
-		string[] shows = output.Split("Scene: ");
-		return shows;
-	}
-
 	private static float NetX(string show)
 	{
 		return float.Parse(Regex.Match(show, @"Sprite RescueNet at \((\d+), ").Groups[1].Value, CultureInfo.InvariantCulture);
@@ -67,7 +61,7 @@ public class PowerupTests
 		string output = Driver.Run("wait 6;click EndlessSuicideButton", FindPowerup("Speed", t => touch = t), Then(() => touch),
 			"show;touch 400 48 0.5;show;wait 10;show;touch 80 48 0.5;show");
 		Assert.Contains("Audio: play SpeedPowerup", output);
-		string[] shows = Shows(output);
+		string[] shows = PlayerRun.Shows(output);
 		int n = shows.Length;
 		float fast = (400f - NetX(shows[n - 3])) / (400f - NetX(shows[n - 4]));
 		float normal = (80f - NetX(shows[n - 1])) / (80f - NetX(shows[n - 2]));
@@ -82,7 +76,7 @@ public class PowerupTests
 		string output = Driver.Run("wait 6;click EndlessSuicideButton", FindPowerup("Motivation", t => touch = t),
 			"show", Then(() => touch), "show");
 		Assert.Contains("Audio: play MotivationPowerup", output);
-		string[] shows = Shows(output);
+		string[] shows = PlayerRun.Shows(output);
 		float raised = Bar(shows[shows.Length - 1]) - Bar(shows[shows.Length - 2]);
 		// A death (-0.05) or a catch (+0.01) in the same tenth of a second may add its part.
 		Assert.InRange(raised, 0.04f, 0.125f);
@@ -95,7 +89,7 @@ public class PowerupTests
 		string touch = null;
 		string output = Driver.Run("wait 6;click EndlessSuicideButton", FindPowerup("Stretch", t => touch = t), Then(() => touch),
 			"show;wait 10.5;show");
-		string[] shows = Shows(output);
+		string[] shows = PlayerRun.Shows(output);
 		Assert.Matches(@"Sprite FireMen at \(\d+, \d+\) FireMen_Stretched(Idle|Walk)", shows[shows.Length - 2]);
 		Assert.Matches(@"Sprite RescueNet at \(\d+, \d+\) RescueNet_Stretched", shows[shows.Length - 2]);
 		Assert.Matches(@"Sprite FireMen at \(\d+, \d+\) FireMen_(Idle|Walk)", shows[shows.Length - 1]);

@@ -3,14 +3,9 @@ using Xunit;
 
 public class RoundTests
 {
-	private static string Show(string output, int n)
-	{
-		return output.Split("Scene: ")[n];
-	}
-
 	private static string Sprites(string output, int n)
 	{
-		return string.Join("\n", Regex.Matches(Show(output, n), "  Sprite .*"));
+		return string.Join("\n", Regex.Matches(PlayerRun.Show(output, n), "  Sprite .*"));
 	}
 
 	[Fact]
@@ -29,10 +24,10 @@ public class RoundTests
 	public void SuddenEndsWhenNoneIsLeftAndKeepsTheBestScore()
 	{
 		string output = PlayerRun.Run("wait 6;click SuddenSuicideButton;wait 3;show;wait 80;show;click ResultRestartButton;show");
-		Assert.Matches(@"SavedOfTotalLabel ""\d+ / 100""", Show(output, 1));
-		string score = Regex.Match(Show(output, 2), @"ScoreLabel ""(\d+) of 100""").Groups[1].Value;
+		Assert.Matches(@"SavedOfTotalLabel ""\d+ / 100""", PlayerRun.Show(output, 1));
+		string score = Regex.Match(PlayerRun.Show(output, 2), @"ScoreLabel ""(\d+) of 100""").Groups[1].Value;
 		Assert.NotEqual(string.Empty, score);
-		Assert.Contains("BestSavedLabel \"Best: " + score + "\"", Show(output, 3));
+		Assert.Contains("BestSavedLabel \"Best: " + score + "\"", PlayerRun.Show(output, 3));
 	}
 
 	[Fact]
@@ -41,17 +36,17 @@ public class RoundTests
 		string output = PlayerRun.Run("wait 6;click EndlessSuicideButton;wait 8;click PauseButton;show;wait 5;show;click ContinueButton;wait 1;show;"
 			+ "click PauseButton;click PauseMainMenuButton;click EndlessSuicideButton;click PauseButton;click PauseRestartButton;wait 100;show;"
 			+ "click ScreensaverButton;show;touch 240 200 0.2;show;touch 240 200 0.5;show;click ResultMainMenuButton;show");
-		Assert.Contains("Button ContinueButton", Show(output, 1));
-		Assert.DoesNotContain("PauseButton \"\"", Show(output, 1));
+		Assert.Contains("Button ContinueButton", PlayerRun.Show(output, 1));
+		Assert.DoesNotContain("PauseButton \"\"", PlayerRun.Show(output, 1));
 		Assert.Equal(Sprites(output, 1), Sprites(output, 2));
-		Assert.Contains("Button PauseButton", Show(output, 3));
+		Assert.Contains("Button PauseButton", PlayerRun.Show(output, 3));
 		Assert.NotEqual(Sprites(output, 2), Sprites(output, 3));
 		Assert.Equal(2, Regex.Matches(output, "Scene loaded: Ingame").Count - 1);
-		Assert.Contains("Button ResultRestartButton", Show(output, 4));
-		Assert.DoesNotContain("ScoreLabel", Show(output, 5));
-		Assert.DoesNotContain("ScoreLabel", Show(output, 6));
-		Assert.Contains("ScoreLabel", Show(output, 7));
-		Assert.StartsWith("MainMenu", Show(output, 8));
+		Assert.Contains("Button ResultRestartButton", PlayerRun.Show(output, 4));
+		Assert.DoesNotContain("ScoreLabel", PlayerRun.Show(output, 5));
+		Assert.DoesNotContain("ScoreLabel", PlayerRun.Show(output, 6));
+		Assert.Contains("ScoreLabel", PlayerRun.Show(output, 7));
+		Assert.StartsWith("MainMenu", PlayerRun.Show(output, 8));
 	}
 }
 
@@ -68,7 +63,7 @@ public class CatchTests
 			+ "click LocalHighscoreButton;click ResetScoresButton;click ResetCancelButton;show;click ResetScoresButton;click ResetConfirmButton;show");
 		Assert.Contains("Audio: play Trampoline", output);
 		string score = Regex.Match(output, @"ScoreLabel ""([1-9]\d*)""").Groups[1].Value;
-		string[] shows = output.Split("Scene: ");
+		string[] shows = PlayerRun.Shows(output);
 		int n = shows.Length;
 		Assert.Contains("FirstPlaceLabel \"" + score + " - Alice\"", shows[n - 4]);
 		Assert.Contains("Best: " + score, shows[n - 3]);
@@ -94,7 +89,7 @@ public class CatchTests
 				return "wait 19";
 			}),
 			"show;wait 1.5");
-		string[] shows = output.Split("Scene: ");
+		string[] shows = PlayerRun.Shows(output);
 		Assert.Matches(@"MotivationBar ""0\.\d\d""", shows[shows.Length - 1]);
 		Assert.Contains(" Death alpha=", shows[shows.Length - 1]);
 		Assert.True(deadBefore);

@@ -19,7 +19,7 @@ public class SceneryTests
 	private static List<Vector2> Track(string output, string sprite)
 	{
 		List<Vector2> track = new List<Vector2>();
-		foreach (string show in output.Split("Scene: ").Skip(1))
+		foreach (string show in PlayerRun.Shows(output).Skip(1))
 		{
 			Match match = Regex.Match(show, "Sprite " + Regex.Escape(sprite) + @" at \((-?\d+), (-?\d+)\)");
 			if (match.Success)
