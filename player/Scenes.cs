@@ -218,7 +218,7 @@ public static class Scenes
 		Box<Collider>(go, 1f, 1.5f);
 		Box<Renderer>(go, 1f, 1.5f);
 		Clips(go, "Walk", 0f, "Idle", 0f, "Jump", 0.5f, "Fall", 0f, "Bounce", 0.3f, "Death", 0.5f);
-		go.AddComponent<VelocityLimiter>().MaxVelocity = new Vector3(10f, 10f, 10f);
+		go.AddComponent<VelocityLimiter>().MaxVelocity = new Vector3(15f, 15f, 15f);
 		return go;
 	}
 

@@ -76,7 +76,7 @@ public class FireMen : MonoBehaviour {
 		// either end.
 		this._maxMovementPos.x = this._minMovementPos.x * -1.0f;
 		
-		// These handlers are subscribed in Start and are never removed here.
+		// These handlers are subscribed in Start and removed in OnDestroy.
 		Powerup.MotivationActivationEvent += IncreaseMotivation;
 		Powerup.SpeedActivationEvent += this.OnSpeedPowerupActivation;
 		Powerup.StretchActivationEvent += this.OnStretchPowerupActivation;
@@ -85,6 +85,13 @@ public class FireMen : MonoBehaviour {
 		this._prevPos = this.transform.position;
 		this._currentMovementDirection = MovementDirection.None;
 		this._animation = this.gameObject.GetComponent<tk2dAnimatedSprite>();
+	}
+	
+	void OnDestroy()
+	{
+		Powerup.MotivationActivationEvent -= IncreaseMotivation;
+		Powerup.SpeedActivationEvent -= this.OnSpeedPowerupActivation;
+		Powerup.StretchActivationEvent -= this.OnStretchPowerupActivation;
 	}
 	
 	void OnSpeedPowerupActivation(float powerupFactor, float endTimeStamp)

@@ -131,11 +131,11 @@ public class GlobalData : MonoBehaviour
     public static Bounds GetOrthographicMainCameraBounds()
     {
         // Aspect times full height gives the visible world width; e.g. aspect 1.5 and size 5 give
-        // 15, used here for both the x and y extents of the box.
-        float worldScreenHeight = Camera.main.aspect * Camera.main.orthographicSize * 2;
+        // a box 15 wide and 10 high.
+        float worldScreenHeight = Camera.main.orthographicSize * 2;
         return new Bounds(
             Camera.main.transform.position,
-            new Vector3(worldScreenHeight, worldScreenHeight, 1)
+            new Vector3(Camera.main.aspect * worldScreenHeight, worldScreenHeight, 1)
             );
     }
 

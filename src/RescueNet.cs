@@ -27,6 +27,11 @@ public class RescueNet : MonoBehaviour
 		Powerup.StretchActivationEvent += OnStretchPowerupActivation;
 	}
 	
+	private void OnDestroy()
+	{
+		Powerup.StretchActivationEvent -= OnStretchPowerupActivation;
+	}
+	
 	/// <summary>
 	/// A new stretch while already stretched just moves the end time further out.
 	/// </summary>

@@ -13,13 +13,13 @@ public class VelocityLimiter : MonoBehaviour
 		// Kinematic bodies are skipped because their velocity is not driven by physics.
 		if (rigidbody.isKinematic == false)
 		{
-			if (rigidbody.velocity.x > MaxVelocity.x || rigidbody.velocity.y > MaxVelocity.y || rigidbody.velocity.z > MaxVelocity.z)
+			if (Mathf.Abs(rigidbody.velocity.x) > MaxVelocity.x || Mathf.Abs(rigidbody.velocity.y) > MaxVelocity.y || Mathf.Abs(rigidbody.velocity.z) > MaxVelocity.z)
 			{
 				Vector3 velocity = Vector3.zero;
 					
-				velocity.x = Mathf.Clamp(rigidbody.velocity.x, 0, MaxVelocity.x);
-				velocity.y = Mathf.Clamp(rigidbody.velocity.y, 0, MaxVelocity.y);
-				velocity.z = Mathf.Clamp(rigidbody.velocity.z, 0, MaxVelocity.z);
+				velocity.x = Mathf.Clamp(rigidbody.velocity.x, -MaxVelocity.x, MaxVelocity.x);
+				velocity.y = Mathf.Clamp(rigidbody.velocity.y, -MaxVelocity.y, MaxVelocity.y);
+				velocity.z = Mathf.Clamp(rigidbody.velocity.z, -MaxVelocity.z, MaxVelocity.z);
 				
 				rigidbody.velocity = velocity;
 			}

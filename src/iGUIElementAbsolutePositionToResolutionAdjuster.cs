@@ -71,6 +71,14 @@ public class iGUIElementAbsolutePositionToResolutionAdjuster : MonoBehaviour
 		_element.setPositionAndSize(positionAndSize);
 	}
 	
+	private void OnDestroy()
+	{
+		if (_root != null)
+		{
+			_root.resolutionChangeCallback -= OnResolutionChange;
+		}
+	}
+	
 	private void OnResolutionChange(iGUI.iGUIElement caller)
 	{
 		AdjustPosition();

@@ -69,6 +69,14 @@ public class iGUIElementAbsoluteSizeToResolutionAdjuster : MonoBehaviour
 		
 	}
 	
+	private void OnDestroy()
+	{
+		if (_root != null)
+		{
+			_root.resolutionChangeCallback -= OnResolutionChange;
+		}
+	}
+	
 	private void OnResolutionChange(iGUI.iGUIElement caller)
 	{
 		AdjustSize();

@@ -5,8 +5,10 @@ public class iGUISlidePanelSizeAdjuster : iGUIStyleFinder
 {
 	public Vector2 DesignedForResolution = new Vector2(480f, 320f);
 	
-	private Vector2 _originalWidthAndHeightSelected;
-	private Vector2 _originalWidthAndHeightNonSelected;
+	// Static like the shared skin's styles that they are read from, so that a second panel or a
+	// new load of the scene does not take the sizes already scaled for its originals.
+	private static Vector2 _originalWidthAndHeightSelected;
+	private static Vector2 _originalWidthAndHeightNonSelected;
 	
 	private float _originalControlPanelHeight;
 	
@@ -19,9 +21,12 @@ public class iGUISlidePanelSizeAdjuster : iGUIStyleFinder
 		
 		_originalControlPanelHeight = _slidePanel.controlPanelHeight;
 		
-		// Original sizes must be captured before AdjustSize overwrites the fixed sizes on the
-		// shared skin styles.
-		FindOriginalWidthAndHeight();
+		// Original sizes must be captured, once, before AdjustSize overwrites the fixed sizes on
+		// the shared skin styles.
+		if (_originalWidthAndHeightSelected.x == 0f)
+		{
+			FindOriginalWidthAndHeight();
+		}
 		AdjustSize();
 	}
 	

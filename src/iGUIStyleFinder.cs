@@ -14,6 +14,7 @@ public class iGUIStyleFinder : MonoBehaviour
 
 	public void FindStyle()
 	{		
+		Style = null;
 		// Repeated GameObject.Find on every call; callers that switch StyleName call this several
 		// times.
 		GameObject rootGO = GameObject.Find("iGUI Root");
@@ -48,7 +49,7 @@ public class iGUIStyleFinder : MonoBehaviour
 			return;
 		}
 		
-		// Style keeps its previous value on any early return above.
+		// Style stays null on any early return above, not the style of an earlier call.
 		Style = Skin.FindStyle(UsedStyleName);
 	}
 }

@@ -87,7 +87,7 @@ public class MenuTests
 	[Fact]
 	public void FontsAndAdjustersFollowTheScreen()
 	{
-		string output = PlayerRun.Run(ToMenu + "show;resolution 1440 960;show;load test;show", "--screen 960x640");
+		string output = PlayerRun.Run(ToMenu + "show;resolution 1440 960;show;load test;show;load test;show", "--screen 960x640");
 		Assert.Contains("Skin font: Font30", PlayerRun.Show(output, 1));
 		Assert.Contains("EndlessSuicideButton \"\" font=Font36 style=MainMenu_EndlessSuicideButton", PlayerRun.Show(output, 1));
 		Assert.Contains("Label label1 \"\" font=Font24 style=MainMenu_label1", PlayerRun.Show(output, 1));
@@ -95,5 +95,6 @@ public class MenuTests
 		Assert.Contains("LogoImage \"\" font=Font30 rect=(120, 60, 1200, 300)", PlayerRun.Show(output, 2));
 		Assert.Contains("Skin font: Font45", PlayerRun.Show(output, 3));
 		Assert.Contains("controlPanelHeight=120 selected=360x120 nonSelected=300x90", PlayerRun.Show(output, 3));
+		Assert.Contains("controlPanelHeight=120 selected=360x120 nonSelected=300x90", PlayerRun.Show(output, 4));
 	}
 }

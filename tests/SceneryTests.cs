@@ -83,13 +83,14 @@ public class SceneryRuleTests
 		Assert.Equal(16f, GameObject.Find("LevelBoundaryRight").transform.position.x);
 		Assert.Equal(11f, GameObject.Find("LevelBoundaryTop").transform.position.y);
 		Assert.Equal(-11f, GameObject.Find("LevelBoundaryBottom").transform.position.y);
+		Assert.Equal(new Vector3(30f, 20f, 1f), GlobalData.GetOrthographicMainCameraBounds().size);
 		Assert.Null(GameObject.Find("TrampolineTouchTrigger").renderer);
 		Assert.NotNull(GameObject.Find("RescueNet").renderer);
 		Assert.True(GameObject.Find("RageSplinePoolParent").GetComponent<RageGroup>().PathListUpdates >= 1);
 	}
 
 	[Fact]
-	public void VelocityLimiterClampsEachAxisBetweenZeroAndItsMaximumOnceOneIsPassed()
+	public void VelocityLimiterClampsEachAxisToItsMaximumEitherWayOnceOneIsPassed()
 	{
 		Engine.Reset();
 		GameObject body = new GameObject("Body");
@@ -104,7 +105,11 @@ public class SceneryRuleTests
 
 		rigidbody.velocity = new Vector3(12f, -3f, 0f);
 		Engine.Frame();
-		Assert.Equal(new Vector3(10f, 0f, 0f) + gravity, rigidbody.velocity);
+		Assert.Equal(new Vector3(10f, -3f, 0f) + gravity, rigidbody.velocity);
+
+		rigidbody.velocity = new Vector3(-4f, -30f, 0f);
+		Engine.Frame();
+		Assert.Equal(new Vector3(-4f, -10f, 0f) + gravity, rigidbody.velocity);
 
 		rigidbody.isKinematic = true;
 		rigidbody.velocity = new Vector3(0f, 30f, 0f);

@@ -1,6 +1,6 @@
 // Plain stand-in for the Unity player's loop: the scene's objects, messages by name, Awake, Start,
-// FixedUpdate, Update, coroutines, Instantiate, Destroy at the end of the frame and scene loads
-// through the builders that the player registers. One frame is 1/60 s.
+// FixedUpdate, Update, coroutines, Instantiate, Destroy at the end of the frame with OnDestroy and
+// scene loads through the builders that the player registers. One frame is 1/60 s.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -255,8 +255,9 @@ namespace UnityEngine
 				{
 					go.transform.parent.children.Remove(go.transform);
 				}
-				foreach (Component component in go.components)
+				foreach (Component component in go.components.ToArray())
 				{
+					OnDestroy(component);
 					component.destroyed = true;
 				}
 				go.destroyed = true;
@@ -266,6 +267,7 @@ namespace UnityEngine
 			else
 			{
 				Component component = (Component)obj;
+				OnDestroy(component);
 				component.destroyed = true;
 				component.gameObject.components.Remove(component);
 			}
@@ -275,6 +277,18 @@ namespace UnityEngine
 				{
 					coroutine.done = true;
 				}
+			}
+		}
+
+		/// <summary>
+		/// As in Unity, OnDestroy reaches only a behaviour that had its Awake.
+		/// </summary>
+		private static void OnDestroy(Component component)
+		{
+			MonoBehaviour behaviour = component as MonoBehaviour;
+			if (behaviour != null && behaviour.awoken)
+			{
+				Call(behaviour, "OnDestroy");
 			}
 		}
 
