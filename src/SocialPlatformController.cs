@@ -292,7 +292,12 @@ public class SocialPlatformController : MonoBehaviour
 				// higher local best.
 				SetBestScore((int)score.value,  GetLeaderboardEnum(score.leaderboardID), false, false);
 				
+				// SaveHighscore files the score under the current mode, so the board's mode stands
+				// in for it while saving.
+				GameMode currentGameMode = GlobalData.CurrentGameMode;
+				GlobalData.CurrentGameMode = GlobalData.LeaderboardToGameMode(GetLeaderboardEnum(score.leaderboardID));
 				GlobalData.SaveHighscore(score.value, Social.localUser.userName, false);
+				GlobalData.CurrentGameMode = currentGameMode;
 			}
 		}
 	}

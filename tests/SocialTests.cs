@@ -35,6 +35,7 @@ public class SocialTests
 		Assert.True(output.IndexOf("Social: signed in") < output.IndexOf("Social: 0 achievements loaded"));
 		Assert.Contains("Social: 1 scores of " + Endless + " loaded", output);
 		Assert.Contains("FirstPlaceLabel \"42 - Local Player\"", output);
+		Assert.DoesNotContain("\"7 - Local Player\"", output);
 		Assert.Contains("BestSavedLabel \"Best: 7\"", output);
 	}
 
