@@ -255,7 +255,7 @@ namespace UnityEngine
 				{
 					go.transform.parent.children.Remove(go.transform);
 				}
-				foreach (Component component in go.components.ToArray())
+				foreach (Component component in go.components)
 				{
 					OnDestroy(component);
 					component.destroyed = true;
