@@ -35,11 +35,11 @@ public class GameObjectPool : Pool<GameObject>
 	{
 		IPoolObject<GameObject> result = null;
 		// Linear search by reference. It returns null if the object is not in this pool.
-		foreach (IPoolObject<GameObject> go in _pool)
+		foreach (IPoolObject<GameObject> poolObj in _pool)
 		{
-			if (go.GetObject() == obj)
+			if (poolObj.GetObject() == obj)
 			{
-				result = go;
+				result = poolObj;
 				break;
 			}
 		}

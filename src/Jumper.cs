@@ -487,9 +487,9 @@ public class Jumper : MonoBehaviour
 		if (_animation != null) {
 			_animation.Play("Walk");
 			_animation.animationCompleteDelegate = null;
-			Color alpha = _animation.color;
-			alpha.a = 1f;
-			_animation.color = alpha;
+			Color color = _animation.color;
+			color.a = 1f;
+			_animation.color = color;
 		}
 
 		IsDead = false;

@@ -62,9 +62,9 @@ public class RescueNet : MonoBehaviour
 	private void OnCollisionEnter(Collision collisionInfo)
 	{
 		// Play trampoline anim
-		float forceX = Mathf.Abs(collisionInfo.impactForceSum.y);
+		float forceY = Mathf.Abs(collisionInfo.impactForceSum.y);
 		// Only the vertical component of the impact force is tested against the threshold of 5.
-		if (forceX >= MinImpactForceForBounceAnimation && _animation != null)
+		if (forceY >= MinImpactForceForBounceAnimation && _animation != null)
 		{
 			AudioController.Play ("Trampoline");
 			_animation.Play();
