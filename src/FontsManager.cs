@@ -114,7 +114,7 @@ public class FontsManager : MonoBehaviour
             _skin = _root.guiSkin;
             // Scales 15 points at 480 pixels wide: a 960-pixel screen gives 30, then the closest
             // available size is used.
-            CurrentGlobalFontSize = (int)((float)Screen.width / 480.0f * 15.0f);
+            CurrentGlobalFontSize = (int)(Screen.width / 480.0f * 15.0f);
             _skin.font = GetFont(CurrentGlobalFontSize);
         }
         else

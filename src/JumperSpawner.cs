@@ -120,12 +120,12 @@ public class JumperSpawner : MonoBehaviour
 		if (GlobalData.CurrentGameMode == GameMode.EndlessSuicide)
 		{
 			// Pre spawns
-			for (int i = 0; i < ((float)ForwardJumperCount) / 4f; i++)
+			for (int i = 0; i < ForwardJumperCount / 4f; i++)
 			{
 				SpawnJumper(Jumper.MovementState.UseStaircase);
 				_waitingForSpawn--;
 			}
-			for (int i = 0; i < ((float)ForwardJumperCount) * 3f / 4f; i++)
+			for (int i = 0; i < ForwardJumperCount * 3f / 4f; i++)
 			{
 				SpawnJumper(Jumper.MovementState.MoveToEdgeOfSkyscraper);
 				_waitingForSpawn--;
@@ -299,6 +299,6 @@ public class JumperSpawner : MonoBehaviour
 
 	private JumperType GetRandomJumperType()
 	{
-		return (JumperType)JumperTypes.GetValue(Random.Range(0, JumperTypes.Length));
+		return JumperTypes[Random.Range(0, JumperTypes.Length)];
 	}
 }

@@ -79,7 +79,7 @@ public class SocialPlatformController : MonoBehaviour
 	public double GetLocalAchievementProgress(Achievement achievement)
 	{
 		// Achievement.Null yields a null key here.
-		return(double)PlayerPrefs.GetFloat(GetAchievementID(achievement), 0f);
+		return PlayerPrefs.GetFloat(GetAchievementID(achievement), 0f);
 	}
 	
 	public void SetAchievementProgress(Achievement achievement, double progress, bool reportToRemote = true)
@@ -103,7 +103,7 @@ public class SocialPlatformController : MonoBehaviour
 		
 		if (reportToRemote && Social.localUser.authenticated)
 		{
-			Social.ReportProgress(GetAchievementID(achievement), (double)progress  * 100.0 , (bool success) => {
+			Social.ReportProgress(GetAchievementID(achievement), progress * 100.0, (bool success) => {
 			// handle success or failure
 				if (success)
 				{

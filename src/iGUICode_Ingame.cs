@@ -172,11 +172,11 @@ public class iGUICode_Ingame : MonoBehaviour
 		switch(GlobalData.CurrentGameMode)
 		{
 			case GameMode.EndlessSuicide:
-				score = (float)JumperSpawner.SavedJumperCount;
+				score = JumperSpawner.SavedJumperCount;
 				break;
 				
 			case GameMode.SuddenSuicide:
-				score = (float)JumperSpawner.SavedJumperCount;
+				score = JumperSpawner.SavedJumperCount;
 				break;
 				
 			default:

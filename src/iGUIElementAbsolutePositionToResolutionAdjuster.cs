@@ -46,7 +46,7 @@ public class iGUIElementAbsolutePositionToResolutionAdjuster : MonoBehaviour
 		
 		
 		// Example: at 960x480 the scale is (2, 1.5); the larger factor 2 is used for both x and y.
-		Vector2 scale = new Vector2((float)Screen.width / DesignedForResolution.x, (float)Screen.height / DesignedForResolution.y);
+		Vector2 scale = new Vector2(Screen.width / DesignedForResolution.x, Screen.height / DesignedForResolution.y);
 
 		// to handle small and tall screens, use the smaller scale, *and* 
 		// we don't want to change some things (e.g. width it size), so handle that too: the size

@@ -40,7 +40,7 @@ public class iGUIElementAbsoluteSizeToResolutionAdjuster : MonoBehaviour
 			return;
 		}
 		// automatically resize GUI based on resolution change
-		Vector2 scale = new Vector2((float)Screen.width / DesignedForResolution.x, (float)Screen.height / DesignedForResolution.y);
+		Vector2 scale = new Vector2(Screen.width / DesignedForResolution.x, Screen.height / DesignedForResolution.y);
 
 		// to handle small and tall screens, use the smaller scale, *and* we don't want
 		// to change some things (e.g. width it size), so handle that too: the position stays as it

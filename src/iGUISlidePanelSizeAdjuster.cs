@@ -32,7 +32,7 @@ public class iGUISlidePanelSizeAdjuster : iGUIStyleFinder
 	
 	private void AdjustSize()
 	{
-		Vector2 scale = new Vector2((float)Screen.width / DesignedForResolution.x, (float)Screen.height / DesignedForResolution.y);
+		Vector2 scale = new Vector2(Screen.width / DesignedForResolution.x, Screen.height / DesignedForResolution.y);
 		
 		// StyleName is overwritten here, so the inspector value is lost after Start.
 		StyleName = "SlidePanelSelected";
