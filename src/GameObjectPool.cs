@@ -26,9 +26,7 @@ public class GameObjectPool : Pool<GameObject>
 
 	protected override IPoolObject<GameObject> MakeNewPoolObject()
 	{
-		GameObjectPoolObject go = new GameObjectPoolObject(Prefab, _parentGO);
-		
-		return go;
+		return new GameObjectPoolObject(Prefab, _parentGO);
 	}
 
 	public override IPoolObject<GameObject> FindPoolObjectViaItsObject(GameObject obj)

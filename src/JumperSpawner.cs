@@ -282,9 +282,7 @@ public class JumperSpawner : MonoBehaviour
 	private GameObject GetRandomFreeJumper()
 	{
 		JumperType randJumpType = GetRandomJumperType();
-		GameObject go = _jumperPools[randJumpType].GetFreeObject();
-		
-		return go;
+		return _jumperPools[randJumpType].GetFreeObject();
 	}
 
 	public void ResetJumper(GameObject jumperGO)

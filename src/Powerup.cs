@@ -234,9 +234,8 @@ public class Powerup : MonoBehaviour
 	/// </summary>
 	private Type GetRandomPowerupType()
 	{
-		Type type = Type.Speed;
 		Array powerupTypes = Enum.GetValues(typeof(Type));
-		type = (Type)powerupTypes.GetValue(UnityEngine.Random.Range(0, powerupTypes.Length));
+		Type type = (Type)powerupTypes.GetValue(UnityEngine.Random.Range(0, powerupTypes.Length));
 		
 		// check if suicide mode, and prevent
 		// a motivationpowerup
